@@ -1,0 +1,172 @@
+using Interop.QBFC13;
+using Model.Entities;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Model.Concrete
+{
+    /// <summary>
+    /// Maps one invoice response into the program's Invoice record.
+    /// </summary>
+    public class QBReadInvoice
+    {
+        
+        public static Invoice readInvoiceFromInvoiceRet(IInvoiceRet invoiceRet)
+        {
+            Invoice invoice = new Invoice();
+            double ivaTotal = invoiceRet.SalesTaxTotal.GetValue();
+
+
+            invoice.Template = invoiceRet.TemplateRef?.FullName?.GetValue() ?? "";
+            invoice.RefNumber = QBConversorType.parseToString(invoiceRet.RefNumber);
+            invoice.TxnDate = QBConversorType.parseToDate(invoiceRet.TxnDate);
+            invoice.Memo = QBConversorType.parseToString(invoiceRet.Memo);
+            invoice.Rfc = "";
+            invoice.CustomerRef = QBConversorType.parseToString(invoiceRet.CustomerRef.FullName);
+            invoice.TipoCambio = QBConversorType.parseToDouble(invoiceRet.ExchangeRate);
+            // Only an exchange rate of exactly 1 counts as colones. For example, 1 gives CRC and
+            // 575.5 gives USD.
+            invoice.Moneda = (invoice.TipoCambio == 1m) ? "CRC" : "USD";
+            invoice.Subtotal = QBConversorType.parseToDouble(invoiceRet.Subtotal);
+            invoice.Iva = QBConversorType.parseToDouble(invoiceRet.SalesTaxTotal);
+            // Total is derived rather than read. For example, 1000 + 130 gives 1130.
+            invoice.Total = invoice.Subtotal + invoice.Iva;
+            invoice.TxnID = QBConversorType.parseToString(invoiceRet.TxnID);
+            invoice.OrdenCompra = QBConversorType.parseToString(invoiceRet.PONumber);
+            // The purchase order date is taken from the invoice's due date.
+            invoice.FechaOrdenCompra = QBConversorType.parseToDate(invoiceRet.DueDate);
+            invoice.OrdenVenta = "N/D";
+            invoice.PorcentajeIVA = QBConversorType.parseToDouble(invoiceRet.SalesTaxPercentage);
+            invoice.Terminos = QBConversorType.parseToString(invoiceRet.TermsRef?.FullName) ?? "";
+            invoice.ShipMethod = QBConversorType.parseToString(invoiceRet.ShipMethodRef?.FullName) ?? "";
+            
+
+
+            // With no custom fields the list is null. The lifted comparison is then false, so the
+            // loop is skipped.
+            for (int i = 0; i < invoiceRet.DataExtRetList?.Count; i++)
+            {
+                string name = invoiceRet.DataExtRetList.GetAt(i).DataExtName.GetValue().ToString();
+                string value = invoiceRet.DataExtRetList.GetAt(i).DataExtValue.GetValue().ToString();
+                setValue(invoice, name, value);
+                
+            }
+            invoice.Items = getInvoicesItems(invoiceRet.ORInvoiceLineRetList);
+                      
+            return invoice;
+        }
+
+        /// <summary>
+        /// Field names match exactly and are case-sensitive. Unknown names are ignored.
+        /// </summary>
+        private static void setValue(Invoice invoice, string name, string value)
+        {
+            switch (name)
+            {
+                case "TIPO DE ID":
+                    invoice.TipoId = value;
+                    break;
+                case "MEDIO DE PAGO":
+                    invoice.MedioPago = value;
+                    break;
+
+                case "FECHA OC":
+                    invoice.FechaRecepcion = getDate(value);
+                    break;
+
+                case "NO PROVEEDOR":
+                    invoice.NoProveedor = value;
+                    break;
+
+                case "NO RECIBO":
+                    invoice.NoRecibo = value;
+                    break;
+
+
+
+
+            }
+        }
+
+        /// <summary>
+        /// Falls back to the current time when the value has fewer than three dash-separated parts
+        /// or the parts cannot form a valid date.
+        /// </summary>
+        private static DateTime getDate(string value)
+        {
+            DateTime date = DateTime.Now;
+
+            try
+            {
+                string[] fechas = value.Split('-');
+                if (fechas.Length >= 3)
+                {
+                    string syear = fechas.ElementAt(2);
+                    string sday = fechas.ElementAt(0);
+                    string smonth = fechas.ElementAt(1);
+
+                    int nyear = 2018;
+                    int nmonth = 1;
+                    int nday = 29;
+
+                    int.TryParse(syear, out nyear);
+                    int.TryParse(sday, out nmonth);
+                    int.TryParse(smonth, out nday);
+
+                    date = new DateTime(nyear, nmonth, nday);
+                }
+            }catch (Exception ex)
+            {
+                Console.WriteLine(string.Format("Error: {0}", ex));
+            }
+            return date;
+        }
+
+        public static List<InvoiceItem> getInvoicesItems(IORInvoiceLineRetList invoiceRetList)
+        {
+            // Returns null, not an empty list, when the invoice has no line list.
+            List<InvoiceItem> items = null;
+            if (invoiceRetList != null)
+            {
+                items = new List<InvoiceItem>();
+                for (int i = 0; i < invoiceRetList.Count; i++)
+                {
+                    var invoiceRet = invoiceRetList.GetAt(i);
+                    var item = readInvoiceItems(invoiceRet);
+                    // Lines with no description, lines titled "subtotal" in any case, and lines
+                    // whose amount is zero are dropped.
+                    if (!isEmptyOrSubtotal(item.Concepto) && (item.Importe != 0 || item.Importe != 0))
+                        items.Add(item);
+                }
+            }
+            return items;
+        }
+
+        private static bool isEmptyOrSubtotal(string concepto)
+        {
+            return String.IsNullOrEmpty(concepto) || concepto.ToLower().Equals("subtotal");
+        }
+
+        private static InvoiceItem readInvoiceItems(IORInvoiceLineRet invoiceRet)
+        {
+            InvoiceItem item = new InvoiceItem();
+            // Lines without InvoiceLineRet, such as group lines, come back as an unfilled
+            // InvoiceItem.
+            if (invoiceRet != null && invoiceRet.InvoiceLineRet != null)
+            {
+                item.Cantidad = QBConversorType.parseToDouble(invoiceRet.InvoiceLineRet.Quantity);
+                item.Unidad = QBConversorType.parseToString(invoiceRet.InvoiceLineRet.UnitOfMeasure);
+                item.Concepto = QBConversorType.parseToString(invoiceRet.InvoiceLineRet.Desc);
+                item.PrecioUnitario = QBConversorType.parseToDouble(invoiceRet.InvoiceLineRet.ORRate?.Rate);
+                item.Importe = QBConversorType.parseToDouble(invoiceRet.InvoiceLineRet.Amount);
+                item.QuickBookID = QBConversorType.parseToString(invoiceRet.InvoiceLineRet?.ItemRef?.FullName);
+                item.MontoImpuesto = QBConversorType.parseToDouble(invoiceRet.InvoiceLineRet?.TaxAmount);
+                // Falls back to "" directly instead of going through the converter.
+                item.SalesTaxCode = invoiceRet.InvoiceLineRet?.SalesTaxCodeRef?.FullName?.GetValue() ?? "";
+            }
+            return item;
+        }
+    }
+
+}

@@ -1,0 +1,63 @@
+using System;
+using System.Net.Http;
+using Newtonsoft.Json;
+using System.Xml;
+using Model.Entities;
+
+namespace Model.Concrete
+{
+    public class WebServiceEstatusFacturacion
+    {
+        public string EstadoFactura { get; set; }
+        public string EstatusCode { get; set; }
+        private string URL_RECEPCION = "https://api.comprobanteselectronicos.go.cr/recepcion-sandbox/v1/";
+
+
+        /// <summary>
+        /// Results are reported only through EstadoFactura and EstatusCode. The key is appended to
+        /// the base URL after "recepcion/".
+        /// </summary>
+        public async void Consultar(Empresa empresa, string claveConsultar)
+        {
+            try
+            {
+                string token = getToken(empresa);
+                var client = new HttpClient();
+                client.DefaultRequestHeaders.Add("authorization", "Bearer " + token);
+                HttpResponseMessage response = client.GetAsync(URL_RECEPCION + "recepcion/" + claveConsultar).Result;
+                var responseString = await response.Content.ReadAsStringAsync();
+                var result = responseString;
+                var statusCode = response.StatusCode;
+                var OKstatusCode = result.ToString();
+                var rh_obj = JsonConvert.DeserializeObject<RespuestaHacienda>(result);
+                XmlDocument xmlDoc = null;
+                // An empty respuesta_xml is not decoded.
+                if (rh_obj!=null && rh_obj.respuesta_xml != "")
+                {
+                    xmlDoc = Codificador.DecodeBase64ToXML(rh_obj.respuesta_xml);
+                }
+                // An empty body deserializes to null, leaving the fallback message as the state.
+                EstadoFactura = rh_obj?.ind_estado ?? "Error al consultar la clave.";
+                // Holds the status name, e.g. "OK" or "NotFound", not the number.
+                EstatusCode = response?.StatusCode.ToString() ?? "Codigo no disponible";
+            }
+            catch (Exception ex)
+            {
+                throw ex;
+            }
+        }
+        private string getToken(Empresa empresa)
+        {
+            try
+            {
+                TokenHacienda ht = new TokenHacienda();
+                ht.GetTokenHacienda(empresa.ApiUsuario, empresa.ApiClave);
+                return ht.accessToken;
+            }
+            catch (Exception e)
+            {
+                throw e;
+            }
+        }
+    }
+}
