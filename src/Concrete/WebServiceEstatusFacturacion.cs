@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Net.Http;
 using Newtonsoft.Json;
 using System.Xml;
@@ -10,14 +11,14 @@ namespace Model.Concrete
     {
         public string EstadoFactura { get; set; }
         public string EstatusCode { get; set; }
-        private string URL_RECEPCION = "https://api.comprobanteselectronicos.go.cr/recepcion-sandbox/v1/";
+        private string URL_RECEPCION = ConfigurationManager.AppSettings["UrlFacturacion"] ?? "https://api.comprobanteselectronicos.go.cr/recepcion-sandbox/v1/";
 
 
         /// <summary>
         /// Results are reported only through EstadoFactura and EstatusCode. The key is appended to
         /// the base URL after "recepcion/".
         /// </summary>
-        public async void Consultar(Empresa empresa, string claveConsultar)
+        public void Consultar(Empresa empresa, string claveConsultar)
         {
             try
             {
@@ -25,7 +26,7 @@ namespace Model.Concrete
                 var client = new HttpClient();
                 client.DefaultRequestHeaders.Add("authorization", "Bearer " + token);
                 HttpResponseMessage response = client.GetAsync(URL_RECEPCION + "recepcion/" + claveConsultar).Result;
-                var responseString = await response.Content.ReadAsStringAsync();
+                var responseString = response.Content.ReadAsStringAsync().Result;
                 var result = responseString;
                 var statusCode = response.StatusCode;
                 var OKstatusCode = result.ToString();

@@ -42,7 +42,7 @@ namespace Model.Services
 
                 webServicesEstatus.Consultar(miEmpresa, registroHistorial.Clave);
                 registroHistorial.EstadoFactura = webServicesEstatus.EstadoFactura;
-                registroHistorial.EstadoFactura = webServicesEstatus.EstatusCode;
+                registroHistorial.EstatusFactura = webServicesEstatus.EstatusCode;
             }
             catch (Exception e)
             {

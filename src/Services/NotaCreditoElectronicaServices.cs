@@ -36,7 +36,7 @@ namespace Model.Services
 
              webServicesEstatus.Consultar(miEmpresa, registroHistorial.Clave);
              registroHistorial.EstadoFactura = webServicesEstatus.EstadoFactura;
-             registroHistorial.EstadoFactura = webServicesEstatus.EstatusCode;
+             registroHistorial.EstatusFactura = webServicesEstatus.EstatusCode;
         }
 
         /// <summary>

@@ -1,0 +1,11 @@
+using Model.Entities;
+using System.Collections.Generic;
+using System;
+
+namespace Model.Abstract
+{
+    public interface ICreditMemoRepository
+    {
+        IEnumerable<CreditMemo> CreditMemoByDate(DateTime from, DateTime to);
+    }
+}

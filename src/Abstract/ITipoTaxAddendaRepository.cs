@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Model.Abstract
+{
+    public interface ITipoTaxAddendaRepository
+    {
+        IEnumerable<string> Tipos { get; }
+    }
+}

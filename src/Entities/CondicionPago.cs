@@ -1,0 +1,7 @@
+namespace Model.Entities
+{
+    public class CondicionPago
+    {
+        public string Condicion { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Model.Entities
+{
+    public class FormaPago
+    {
+        public string Forma { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Model.Entities
+{
+    public class Moneda
+    {
+        public string Nombre { get; set; }
+    }
+}

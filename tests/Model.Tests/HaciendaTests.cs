@@ -1,0 +1,119 @@
+using Model.Concrete;
+using Model.Entities;
+using Model.Services;
+using System.Linq;
+using Xunit;
+
+namespace Model.Tests
+{
+    /// <summary>
+    /// Issues and asks about documents through the Hacienda stand-in, with the library's own
+    /// repositories, as a program joins them.
+    /// </summary>
+    public class HaciendaTests
+    {
+        private static FacturaElectronicaServices facturaServices()
+        {
+            return new FacturaElectronicaServices(new EFEmpresaCRRepository(), new SettingsConfiguracionRepository());
+        }
+
+        private static NotaCreditoElectronicaServices notaServices()
+        {
+            return new NotaCreditoElectronicaServices(new EFEmpresaCRRepository(), new SettingsConfiguracionRepository());
+        }
+
+        private static (Empresa empresa, RegistroHistorial[] historial) guardado()
+        {
+            using (var db = new EFDbContext())
+            {
+                return (db.Empresas.Single(), db.HistorialFactura.ToArray());
+            }
+        }
+
+        [Fact]
+        public void Facturar_FirmaEnviaYGuardaElRegistroAvanzandoElConsecutivo()
+        {
+            Entorno.GuardarEmpresa();
+            FacturaElectronica factura = Entorno.Factura();
+
+            RegistroHistorial registro = facturaServices().Facturar(factura, Entorno.Invoice());
+
+            Assert.Equal(("aceptado", "Accepted", RegistroHistorial.TIPO_DOC_FACTURA), (registro.EstadoFactura, registro.EstatusFactura, registro.TipoDocumento));
+            Assert.Contains("<FacturaElectronica", registro.FacturaXml);
+            Assert.Contains(factura.Clave, registro.RespuestaXml);
+            Assert.Contains("\"receptor\":{\"tipoIdentificacion\":\"02\",\"numeroIdentificacion\":\"3101654321\"}", registro.JsonEnvio);
+            var (empresa, historial) = guardado();
+            Assert.Equal((8, 3), (empresa.NumeroComprobanteActual, empresa.NumeroComprobanteActualCreditMemo));
+            Assert.Equal(factura.Clave, Assert.Single(historial).Clave);
+        }
+
+        [Fact]
+        public void Facturar_ConUnaClaveQueNoTiene50Caracteres_NoEnviaNiGuarda()
+        {
+            Entorno.GuardarEmpresa();
+            FacturaElectronica factura = Entorno.Factura();
+            factura.Clave = factura.Clave.Substring(1);
+            var services = facturaServices();
+
+            Assert.Null(services.Facturar(factura, Entorno.Invoice()));
+
+            Assert.Contains("Error al general la clave", services.LogErrores);
+            var (empresa, historial) = guardado();
+            Assert.Equal(7, empresa.NumeroComprobanteActual);
+            Assert.Empty(historial);
+        }
+
+        [Fact]
+        public void Facturar_ComoNotaDeDebito_EnviaLaNotaDeDebito()
+        {
+            Entorno.GuardarEmpresa();
+
+            RegistroHistorial registro = facturaServices().Facturar(Entorno.Factura(), Entorno.Invoice(), true);
+
+            Assert.Equal("aceptado", registro.EstadoFactura);
+            Assert.StartsWith("<NotaDebitoElectronica", registro.FacturaXml);
+            Assert.Equal(8, guardado().empresa.NumeroComprobanteActual);
+        }
+
+        [Fact]
+        public void FacturarNotaCredito_EnviaSinReceptorYAvanzaSoloSuConsecutivo()
+        {
+            Entorno.GuardarEmpresa();
+
+            RegistroHistorial registro = notaServices().Facturar(Entorno.NotaCredito(), Entorno.CreditMemo());
+
+            Assert.Equal(("aceptado", RegistroHistorial.TIPO_DOC_NOTACREDITO, ""), (registro.EstadoFactura, registro.TipoDocumento, registro.MedioPago));
+            Assert.DoesNotContain("receptor", registro.JsonEnvio);
+            var (empresa, historial) = guardado();
+            Assert.Equal((7, 4), (empresa.NumeroComprobanteActual, empresa.NumeroComprobanteActualCreditMemo));
+            Assert.Single(historial);
+        }
+
+        [Fact]
+        public void Consultar_PoneElEstadoYElCodigoDeLaRespuestaEnElRegistro()
+        {
+            Entorno.GuardarEmpresa();
+            string clave = facturaServices().Facturar(Entorno.Factura(), Entorno.Invoice()).Clave;
+            string claveNota = notaServices().Facturar(Entorno.NotaCredito(), Entorno.CreditMemo()).Clave;
+            var registro = new RegistroHistorial { Clave = clave };
+            var registroNota = new RegistroHistorial { Clave = claveNota };
+            var desconocido = new RegistroHistorial { Clave = Entorno.ClaveDocumento("00100001010000000000") };
+
+            Assert.True(facturaServices().Consultar(registro));
+            notaServices().Consultar(registroNota);
+            Assert.True(facturaServices().Consultar(desconocido));
+
+            Assert.Equal(("aceptado", "OK"), (registro.EstadoFactura, registro.EstatusFactura));
+            Assert.Equal(("aceptado", "OK"), (registroNota.EstadoFactura, registroNota.EstatusFactura));
+            Assert.Equal(("Error al consultar la clave.", "NotFound"), (desconocido.EstadoFactura, desconocido.EstatusFactura));
+        }
+
+        [Fact]
+        public void Consultar_ConElTokenRechazado_DevuelveFalse()
+        {
+            Entorno.GuardarEmpresa(apiClave: "otra-clave");
+
+            Assert.False(facturaServices().Consultar(new RegistroHistorial { Clave = Entorno.Factura().Clave }));
+        }
+    }
+}
