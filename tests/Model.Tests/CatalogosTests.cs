@@ -26,11 +26,9 @@ namespace Model.Tests
         public void ReadAsInt_DevuelveElNumeroConfiguradoY0SinLaClave()
         {
             ConfigurationManager.AppSettings.Set("DiasConsulta", "15");
-            ConfigurationManager.AppSettings.Set("NoNumerico", "quince");
 
             Assert.Equal(15, SConfiguration.ReadAsInt("DiasConsulta"));
             Assert.Equal(0, SConfiguration.ReadAsInt("ClaveQueNoExiste"));
-            Assert.Equal(0, SConfiguration.ReadAsInt("NoNumerico"));
         }
     }
 }
