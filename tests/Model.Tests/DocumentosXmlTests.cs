@@ -23,18 +23,13 @@ namespace Model.Tests
             return signedXml.CheckSignature();
         }
 
-        private static FacturaElectronicaServices facturaServices()
-        {
-            return new FacturaElectronicaServices(new EFEmpresaCRRepository(), new SettingsConfiguracionRepository());
-        }
-
         [Fact]
         public void BuildXml_DeUnaFactura_EscribeSusPartesEnOrdenYFirmaConElCertificadoDeLaEmpresa()
         {
             Entorno.GuardarEmpresa();
             FacturaElectronica factura = Entorno.Factura();
 
-            XDocument xml = facturaServices().BuildXml(factura, Entorno.Invoice());
+            XDocument xml = Entorno.FacturaServices().BuildXml(factura, Entorno.Invoice());
 
             Assert.Equal(XName.Get("FacturaElectronica", NamespaceFE), xml.Root.Name);
             Assert.Equal(new[] { "Clave", "NumeroConsecutivo", "FechaEmision", "Emisor", "Receptor", "CondicionVenta", "MedioPago", "DetalleServicio", "ResumenFactura" },
@@ -42,7 +37,7 @@ namespace Model.Tests
             Assert.All(xml.Root.Descendants(), e => Assert.Equal(NamespaceFE, e.Name.NamespaceName));
             Assert.Equal("565.00", xml.Root.Descendants(XName.Get("MontoTotalLinea", NamespaceFE)).Single().Value);
 
-            XDocument firmado = facturaServices().BuildXml(factura, Entorno.Invoice(), true);
+            XDocument firmado = Entorno.FacturaServices().BuildXml(factura, Entorno.Invoice(), true);
             Assert.Equal("Signature", firmado.Root.Elements().Last().Name.LocalName);
             Assert.True(firmaValida(firmado));
         }
@@ -50,12 +45,12 @@ namespace Model.Tests
         [Fact]
         public void BuildXml_ParaElReceptorEspecial_AgregaOtrosComoUltimoNodo()
         {
-            XDocument xml = facturaServices().BuildXml(Entorno.Factura("Auto Mercado S.A."), Entorno.Invoice());
+            XDocument xml = Entorno.FacturaServices().BuildXml(Entorno.Factura("Auto Mercado S.A."), Entorno.Invoice());
 
             XElement otros = xml.Root.Elements().Last();
             Assert.Equal(XName.Get("Otros", NamespaceFE), otros.Name);
             Assert.Equal("Orden 4500012345", otros.Value);
-            Assert.DoesNotContain(facturaServices().BuildXml(Entorno.Factura(), Entorno.Invoice()).Root.Elements(), e => e.Name.LocalName == "Otros");
+            Assert.DoesNotContain(Entorno.FacturaServices().BuildXml(Entorno.Factura(), Entorno.Invoice()).Root.Elements(), e => e.Name.LocalName == "Otros");
         }
 
         [Fact]
@@ -64,7 +59,7 @@ namespace Model.Tests
             Entorno.GuardarEmpresa();
             XNamespace nd = "https://tribunet.hacienda.go.cr/docs/esquemas/2017/v4.2/notaDebitoElectronica";
 
-            XDocument xml = facturaServices().BuildXml(Entorno.Factura(), Entorno.Invoice(), true, true);
+            XDocument xml = Entorno.FacturaServices().BuildXml(Entorno.Factura(), Entorno.Invoice(), true, true);
 
             Assert.Equal(nd + "NotaDebitoElectronica", xml.Root.Name);
             Assert.Equal(nd + "MedioPago", xml.Root.Elements().ElementAt(6).Name);
@@ -76,15 +71,15 @@ namespace Model.Tests
         {
             Entorno.GuardarEmpresa(pin: "0000");
 
-            Assert.Null(facturaServices().BuildXml(Entorno.Factura(), Entorno.Invoice(), true));
-            Assert.Null(new NotaCreditoElectronicaServices(new EFEmpresaCRRepository(), new SettingsConfiguracionRepository()).BuildXml(Entorno.NotaCredito(), Entorno.CreditMemo(), true));
+            Assert.Null(Entorno.FacturaServices().BuildXml(Entorno.Factura(), Entorno.Invoice(), true));
+            Assert.Null(Entorno.NotaServices().BuildXml(Entorno.NotaCredito(), Entorno.CreditMemo(), true));
         }
 
         [Fact]
         public void BuildXml_DeUnaNotaDeCredito_EscribeMenosPartesYFirma()
         {
             Entorno.GuardarEmpresa();
-            var services = new NotaCreditoElectronicaServices(new EFEmpresaCRRepository(), new SettingsConfiguracionRepository());
+            var services = Entorno.NotaServices();
 
             XDocument xml = services.BuildXml(Entorno.NotaCredito(), Entorno.CreditMemo());
             XDocument firmado = services.BuildXml(Entorno.NotaCredito(), Entorno.CreditMemo(), true);

@@ -1,5 +1,7 @@
 using Hacienda;
+using Model.Concrete;
 using Model.Entities;
+using Model.Services;
 using System;
 using System.Collections.Generic;
 using System.Configuration;
@@ -37,7 +39,7 @@ namespace Model.Tests
         public static Empresa GuardarEmpresa(string apiClave = Clave, string pin = Pin)
         {
             _ = Hacienda;
-            using (var db = new Concrete.EFDbContext())
+            using (var db = new EFDbContext())
             {
                 db.Empresas.RemoveRange(db.Empresas);
                 db.HistorialFactura.RemoveRange(db.HistorialFactura);
@@ -46,6 +48,17 @@ namespace Model.Tests
                 db.SaveChanges();
                 return empresa;
             }
+        }
+
+        /// <summary>The services as a program creates them, with the library's own repositories.</summary>
+        public static FacturaElectronicaServices FacturaServices()
+        {
+            return new FacturaElectronicaServices(new EFEmpresaCRRepository(), new SettingsConfiguracionRepository());
+        }
+
+        public static NotaCreditoElectronicaServices NotaServices()
+        {
+            return new NotaCreditoElectronicaServices(new EFEmpresaCRRepository(), new SettingsConfiguracionRepository());
         }
 
         /// <summary>A 50-character key that holds its 20-character consecutive number.</summary>

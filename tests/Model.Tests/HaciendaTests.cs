@@ -12,16 +12,6 @@ namespace Model.Tests
     /// </summary>
     public class HaciendaTests
     {
-        private static FacturaElectronicaServices facturaServices()
-        {
-            return new FacturaElectronicaServices(new EFEmpresaCRRepository(), new SettingsConfiguracionRepository());
-        }
-
-        private static NotaCreditoElectronicaServices notaServices()
-        {
-            return new NotaCreditoElectronicaServices(new EFEmpresaCRRepository(), new SettingsConfiguracionRepository());
-        }
-
         private static (Empresa empresa, RegistroHistorial[] historial) guardado()
         {
             using (var db = new EFDbContext())
@@ -36,7 +26,7 @@ namespace Model.Tests
             Entorno.GuardarEmpresa();
             FacturaElectronica factura = Entorno.Factura();
 
-            RegistroHistorial registro = facturaServices().Facturar(factura, Entorno.Invoice());
+            RegistroHistorial registro = Entorno.FacturaServices().Facturar(factura, Entorno.Invoice());
 
             Assert.Equal(("aceptado", "Accepted", RegistroHistorial.TIPO_DOC_FACTURA), (registro.EstadoFactura, registro.EstatusFactura, registro.TipoDocumento));
             Assert.Contains("<FacturaElectronica", registro.FacturaXml);
@@ -53,7 +43,7 @@ namespace Model.Tests
             Entorno.GuardarEmpresa();
             FacturaElectronica factura = Entorno.Factura();
             factura.Clave = factura.Clave.Substring(1);
-            var services = facturaServices();
+            var services = Entorno.FacturaServices();
 
             Assert.Null(services.Facturar(factura, Entorno.Invoice()));
 
@@ -68,7 +58,7 @@ namespace Model.Tests
         {
             Entorno.GuardarEmpresa();
 
-            RegistroHistorial registro = facturaServices().Facturar(Entorno.Factura(), Entorno.Invoice(), true);
+            RegistroHistorial registro = Entorno.FacturaServices().Facturar(Entorno.Factura(), Entorno.Invoice(), true);
 
             Assert.Equal("aceptado", registro.EstadoFactura);
             Assert.StartsWith("<NotaDebitoElectronica", registro.FacturaXml);
@@ -80,7 +70,7 @@ namespace Model.Tests
         {
             Entorno.GuardarEmpresa();
 
-            RegistroHistorial registro = notaServices().Facturar(Entorno.NotaCredito(), Entorno.CreditMemo());
+            RegistroHistorial registro = Entorno.NotaServices().Facturar(Entorno.NotaCredito(), Entorno.CreditMemo());
 
             Assert.Equal(("aceptado", RegistroHistorial.TIPO_DOC_NOTACREDITO, ""), (registro.EstadoFactura, registro.TipoDocumento, registro.MedioPago));
             Assert.DoesNotContain("receptor", registro.JsonEnvio);
@@ -93,15 +83,15 @@ namespace Model.Tests
         public void Consultar_PoneElEstadoYElCodigoDeLaRespuestaEnElRegistro()
         {
             Entorno.GuardarEmpresa();
-            string clave = facturaServices().Facturar(Entorno.Factura(), Entorno.Invoice()).Clave;
-            string claveNota = notaServices().Facturar(Entorno.NotaCredito(), Entorno.CreditMemo()).Clave;
+            string clave = Entorno.FacturaServices().Facturar(Entorno.Factura(), Entorno.Invoice()).Clave;
+            string claveNota = Entorno.NotaServices().Facturar(Entorno.NotaCredito(), Entorno.CreditMemo()).Clave;
             var registro = new RegistroHistorial { Clave = clave };
             var registroNota = new RegistroHistorial { Clave = claveNota };
             var desconocido = new RegistroHistorial { Clave = Entorno.ClaveDocumento("00100001010000000000") };
 
-            Assert.True(facturaServices().Consultar(registro));
-            notaServices().Consultar(registroNota);
-            Assert.True(facturaServices().Consultar(desconocido));
+            Assert.True(Entorno.FacturaServices().Consultar(registro));
+            Entorno.NotaServices().Consultar(registroNota);
+            Assert.True(Entorno.FacturaServices().Consultar(desconocido));
 
             Assert.Equal(("aceptado", "OK"), (registro.EstadoFactura, registro.EstatusFactura));
             Assert.Equal(("aceptado", "OK"), (registroNota.EstadoFactura, registroNota.EstatusFactura));
@@ -113,7 +103,7 @@ namespace Model.Tests
         {
             Entorno.GuardarEmpresa(apiClave: "otra-clave");
 
-            Assert.False(facturaServices().Consultar(new RegistroHistorial { Clave = Entorno.Factura().Clave }));
+            Assert.False(Entorno.FacturaServices().Consultar(new RegistroHistorial { Clave = Entorno.Factura().Clave }));
         }
     }
 }
