@@ -223,11 +223,7 @@ namespace Model.Concrete
                 // Both discount elements are always emitted. NaturalezaDescuento falls back when
                 // null, and MontoDescuento is written as-is.
                 XElement naturalezaDescuento = new XElement(nameSpace.namespaceFE + "NaturalezaDescuento", d.NaturalezaDescuento ?? ""); 
-                // "N2" uses the current thread culture, with group separators and two decimals.
-                // For example, 1234.5 becomes "1,234.50" under en-US and "1.234,50" under es-ES.
-                // The other amounts use LINQ to XML's culture-invariant conversion, so this
-                // element's format differs from its neighbours.
-                XElement subTotal = new XElement(nameSpace.namespaceFE + "SubTotal", d.SubTotal.ToString("N2"));
+                XElement subTotal = new XElement(nameSpace.namespaceFE + "SubTotal", d.SubTotal.ToString("F2", System.Globalization.CultureInfo.InvariantCulture));
                 
                 XElement impuesto = new XElement(nameSpace.namespaceFE + "Impuesto");
                 // A missing Impuesto still yields Codigo, Tarifa and Monto children set to 0, so
@@ -235,8 +231,7 @@ namespace Model.Concrete
                 XElement Ccdigo = new XElement(nameSpace.namespaceFE + "Codigo", d.Impuesto?.Codigo ?? 0);
                 XElement tarifa = new XElement(nameSpace.namespaceFE + "Tarifa", d.Impuesto?.Tarifa ?? 0);
                 XElement monto = new XElement(nameSpace.namespaceFE + "Monto", d.Impuesto?.Monto ?? 0);
-                // Same culture-dependent "N2" formatting as SubTotal.
-                XElement montoTotalLinea = new XElement(nameSpace.namespaceFE + "MontoTotalLinea", d.MontoTotalLinea.ToString("N2"));
+                XElement montoTotalLinea = new XElement(nameSpace.namespaceFE + "MontoTotalLinea", d.MontoTotalLinea.ToString("F2", System.Globalization.CultureInfo.InvariantCulture));
 
                 codigo.Add(tipo);
                 codigo.Add(Codigo);

@@ -205,18 +205,14 @@ namespace Model.Concrete
                 XElement detalle = new XElement(namespaceFE + "Detalle", d.Detalle);
                 XElement precioUnitario = new XElement(namespaceFE + "PrecioUnitario", d.PrecioUnitario);
                 XElement montoTotal = new XElement(namespaceFE + "MontoTotal", d.MontoTotal);
-                // "N2" follows the current thread culture. For example, 1234.5 becomes "1,234.50"
-                // under en-US and "1.234,50" under es-ES. Neighbouring amounts use
-                // culture-invariant conversion.
-                XElement subTotal = new XElement(namespaceFE + "SubTotal", d.SubTotal.ToString("N2"));
+                XElement subTotal = new XElement(namespaceFE + "SubTotal", d.SubTotal.ToString("F2", System.Globalization.CultureInfo.InvariantCulture));
 
                 XElement impuesto = new XElement(namespaceFE + "Impuesto");
                 // A missing Impuesto still writes Codigo, Tarifa and Monto as 0.
                 XElement Ccdigo = new XElement(namespaceFE + "Codigo", d.Impuesto?.Codigo ?? 0);
                 XElement tarifa = new XElement(namespaceFE + "Tarifa", d.Impuesto?.Tarifa ?? 0);
                 XElement monto = new XElement(namespaceFE + "Monto", d.Impuesto?.Monto ?? 0);
-                // Same culture-dependent formatting as SubTotal.
-                XElement montoTotalLinea = new XElement(namespaceFE + "MontoTotalLinea", d.MontoTotalLinea.ToString("N2"));
+                XElement montoTotalLinea = new XElement(namespaceFE + "MontoTotalLinea", d.MontoTotalLinea.ToString("F2", System.Globalization.CultureInfo.InvariantCulture));
 
                 codigo.Add(tipo);
                 codigo.Add(Codigo);

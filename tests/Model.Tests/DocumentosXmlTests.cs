@@ -95,6 +95,8 @@ namespace Model.Tests
         {
             FacturaElectronica factura = Entorno.Factura();
             NotaCreditoElectronica nota = Entorno.NotaCredito();
+            factura.DetalleServicio[0].SubTotal = 1500;
+            nota.DetalleServicio[0].SubTotal = 1250;
 
             FacturaElectronica leida = new XmlFacturaElectronica().createFromXml(new XmlFacturaElectronica().createXml(factura).ToString());
             NotaCreditoElectronica notaLeida = new XmlNotaCreditoElectronica().createFromXml(new XmlNotaCreditoElectronica().createXml(nota).ToString());
@@ -106,9 +108,11 @@ namespace Model.Tests
             Assert.Equal("3101654321", leida.Receptor.Identificacion.Numero);
             Assert.Equal(1001, leida.DetalleServicio.Single().Codigo.Codigo);
             Assert.Equal(65m, leida.DetalleServicio.Single().Impuesto.Monto);
+            Assert.Equal(1500m, leida.DetalleServicio.Single().SubTotal);
             Assert.Equal(565m, leida.ResumenFactura.TotalComprobante);
             Assert.Equal(nota.Clave, notaLeida.Clave);
             Assert.Equal("Devolución", notaLeida.DetalleServicio.Single().Detalle);
+            Assert.Equal(1250m, notaLeida.DetalleServicio.Single().SubTotal);
             Assert.Equal(282.5m, notaLeida.ResumenFactura.TotalComprobante);
         }
 
