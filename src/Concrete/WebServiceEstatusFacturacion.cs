@@ -1,5 +1,4 @@
 using System;
-using System.Configuration;
 using System.Net.Http;
 using Newtonsoft.Json;
 using System.Xml;
@@ -11,7 +10,7 @@ namespace Model.Concrete
     {
         public string EstadoFactura { get; set; }
         public string EstatusCode { get; set; }
-        private string URL_RECEPCION = ConfigurationManager.AppSettings["UrlFacturacion"] ?? "https://api.comprobanteselectronicos.go.cr/recepcion-sandbox/v1/";
+        private string URL_RECEPCION = new SettingsConfiguracionRepository().getConfiguracion().UrlFacturacion;
 
 
         /// <summary>
