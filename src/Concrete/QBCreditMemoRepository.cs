@@ -66,10 +66,11 @@ namespace Model.Concrete
 
         public void executeQuery()
         {
-            // The list is assigned only when the session reports success; otherwise the field
-            // keeps its earlier value.
+            // A failed query leaves no list, so no earlier result is read as this one's.
             if (qBSession.executeQuery())
                 creditMemoRetList = (ICreditMemoRetList)qBSession.getResponse();
+            else
+                creditMemoRetList = null;
         }
 
         public CreditMemo getAtIndex(int index)

@@ -69,9 +69,11 @@ namespace Model.Concrete
 
         private void executeQuery()
         {
-            // The list is assigned only on success; otherwise the field keeps its earlier value.
+            // A failed query leaves no list, so no earlier result is read as this one's.
             if (qBSession.executeQuery())
                 customerRetList = (ICustomerRetList)qBSession.getResponse();
+            else
+                customerRetList = null;
         }
 
         /// <summary>

@@ -63,9 +63,11 @@ namespace Model.Concrete
 
         private void executeQuery()
         {
-            // The list is assigned only on success; otherwise the field keeps its earlier value.
+            // A failed query leaves no list, so no earlier result is read as this one's.
             if (qBSession.executeQuery())
                 invoiceRetList = (IInvoiceRetList)qBSession.getResponse();
+            else
+                invoiceRetList = null;
         }
 
         /// <summary>

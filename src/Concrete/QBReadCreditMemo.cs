@@ -72,7 +72,8 @@ namespace Model.Concrete
 
                 case "FECHA OC":
                     DateTime fecha = DateTime.Now;
-                    DateTime.TryParse(value, out fecha);
+                    if (DateTime.TryParse(value, out DateTime leida))
+                        fecha = leida;
                     creditMemo.FechaRecepcion = fecha;
                     break;
 

@@ -111,8 +111,8 @@ namespace Model.Concrete
                     int nday = 29;
 
                     int.TryParse(syear, out nyear);
-                    int.TryParse(sday, out nmonth);
-                    int.TryParse(smonth, out nday);
+                    int.TryParse(sday, out nday);
+                    int.TryParse(smonth, out nmonth);
 
                     date = new DateTime(nyear, nmonth, nday);
                 }

@@ -31,8 +31,8 @@ namespace Model.Concrete
                 var OKstatusCode = result.ToString();
                 var rh_obj = JsonConvert.DeserializeObject<RespuestaHacienda>(result);
                 XmlDocument xmlDoc = null;
-                // An empty respuesta_xml is not decoded.
-                if (rh_obj!=null && rh_obj.respuesta_xml != "")
+                // A missing or empty respuesta_xml is not decoded.
+                if (rh_obj!=null && !string.IsNullOrEmpty(rh_obj.respuesta_xml))
                 {
                     xmlDoc = Codificador.DecodeBase64ToXML(rh_obj.respuesta_xml);
                 }

@@ -181,9 +181,8 @@ namespace Model.Concrete
             XElement provincia = new XElement(nameSpace.namespaceFE + "Provincia", receptor.Ubicacion.Provincia);
             XElement canton = new XElement(nameSpace.namespaceFE + "Canton", receptor.Ubicacion.Canton);
             XElement distrito = new XElement(nameSpace.namespaceFE + "Distrito", receptor.Ubicacion.Distrito);
-            // When the buyer has no email, a fixed address is written so that CorreoElectronico is
-            // always present.
-            XElement correoElectronico = new XElement(nameSpace.namespaceFE + "CorreoElectronico", receptor.CorreoElectronico ?? "prueba@mail.com");
+            // When the buyer has no email, CorreoElectronico is left out.
+            XElement correoElectronico = new XElement(nameSpace.namespaceFE + "CorreoElectronico", receptor.CorreoElectronico);
 
             identificacion.Add(tipoIdentificacion);
             identificacion.Add(numeroIdentificacion);
@@ -194,7 +193,8 @@ namespace Model.Concrete
             rece.Add(nombre);
             rece.Add(identificacion);
             rece.Add(ubicacion);
-            rece.Add(correoElectronico);
+            if (receptor.CorreoElectronico != null)
+                rece.Add(correoElectronico);
 
             return rece;
         }

@@ -166,9 +166,8 @@ namespace Model.Concrete
             XElement provincia = new XElement(namespaceFE + "Provincia", receptor.Ubicacion.Provincia);
             XElement canton = new XElement(namespaceFE + "Canton", receptor.Ubicacion.Canton);
             XElement distrito = new XElement(namespaceFE + "Distrito", receptor.Ubicacion.Distrito);
-            // A null email is replaced with a fixed address so that CorreoElectronico is always
-            // present.
-            XElement correoElectronico = new XElement(namespaceFE + "CorreoElectronico", receptor.CorreoElectronico ?? "prueba@mail.com");
+            // A null email leaves CorreoElectronico out.
+            XElement correoElectronico = new XElement(namespaceFE + "CorreoElectronico", receptor.CorreoElectronico);
 
             identificacion.Add(tipoIdentificacion);
             identificacion.Add(numeroIdentificacion);
@@ -179,7 +178,8 @@ namespace Model.Concrete
             rece.Add(nombre);
             rece.Add(identificacion);
             rece.Add(ubicacion);
-            rece.Add(correoElectronico);
+            if (receptor.CorreoElectronico != null)
+                rece.Add(correoElectronico);
 
             return rece;
         }

@@ -9,6 +9,7 @@ namespace Model.Entities
     {
         public const string TIPO_DOC_FACTURA = "FE";
         public const string TIPO_DOC_NOTACREDITO = "NC";
+        public const string TIPO_DOC_NOTADEBITO = "ND";
 
         public int Id { get; set; }
         public string TipoDocumento { get; set; }

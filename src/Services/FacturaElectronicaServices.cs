@@ -76,9 +76,9 @@ namespace Model.Services
                 Configuracion config = configRepository.getConfiguracion();
 
                 var fileUploader = new UploaderFacturaElectronica();
-                // Always signed here. BuildXml returns null on failure rather than throwing, and
-                // that null is what reaches the upload call.
-                var xFactura = BuildXml(facturaElectronica, invoice, true, isNotaDebito);
+                // Always signed here. BuildXml returns null on failure rather than throwing; its
+                // error is then raised here, before anything is sent.
+                var xFactura = BuildXml(facturaElectronica, invoice, true, isNotaDebito) ?? throw new Exception(LogErrores);
                 var respuestasFacturacion = fileUploader.upload(miEmpresa, facturaElectronica, xFactura, config.UrlFacturacion);
 
                 using (var dbContext = new EFDbContext())
@@ -86,7 +86,7 @@ namespace Model.Services
 
                     registroHistorial = createRegistro(facturaElectronica, invoice,
                                                         respuestasFacturacion,
-                                                        xFactura.ToString());
+                                                        xFactura.ToString(), isNotaDebito);
 
                     // The company row is loaded through this context so the increment and the new
                     // history row are written by the same SaveChanges call.
@@ -109,7 +109,7 @@ namespace Model.Services
 
         /// <summary>
         /// Builds a debit/credit note root when isNotaDebito is true, otherwise an invoice root.
-        /// Any exception is swallowed and null is returned.
+        /// Any exception is swallowed, left in LogErrores, and null is returned.
         /// </summary>
         public XDocument BuildXml(FacturaElectronica facturaElectronica, Invoice invoice, Boolean includeSign = false, bool isNotaDebito = false)
         {
@@ -142,6 +142,7 @@ namespace Model.Services
             catch (Exception e)
             {
                 xDoc = null;
+                LogErrores = e.ToString();
                 System.Console.WriteLine(string.Format("Error: {0}", e));
             }
 
@@ -161,9 +162,9 @@ namespace Model.Services
 
         /// <summary>
         /// Maps the document, the authority's response and the source invoice onto one history row,
-        /// which is always tagged as an invoice.
+        /// which is tagged as a debit note or an invoice.
         /// </summary>
-        private RegistroHistorial createRegistro(FacturaElectronica facturaElectronica, Invoice invoice, RespuestasFacturacion respuesta, string xml)
+        private RegistroHistorial createRegistro(FacturaElectronica facturaElectronica, Invoice invoice, RespuestasFacturacion respuesta, string xml, bool isNotaDebito)
         {
             RegistroHistorial registro = new RegistroHistorial();
 
@@ -183,7 +184,7 @@ namespace Model.Services
             // Both dates use local time taken after the upload, not when the document was built.
             registro.FechaCreacion = DateTime.Now;
 
-            registro.TipoDocumento = RegistroHistorial.TIPO_DOC_FACTURA;
+            registro.TipoDocumento = isNotaDebito ? RegistroHistorial.TIPO_DOC_NOTADEBITO : RegistroHistorial.TIPO_DOC_FACTURA;
             registro.FechaEmision = DateTime.Now;
             registro.NombreEmpresaEmisor = facturaElectronica.Emisor.Nombre;
             registro.TipoIdentificacion = facturaElectronica.Emisor.Identificacion.Tipo.ToString();

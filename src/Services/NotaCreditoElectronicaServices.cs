@@ -60,8 +60,8 @@ namespace Model.Services
                 Configuracion config = configRepository.getConfiguracion();
 
                 var fileUploader = new UploaderNotaCreditoElectronica();
-                // Always signed. A build failure yields null rather than an exception.
-                var xFactura = BuildXml(notaCreditoElectronica, creditMemo, true);
+                // Always signed. A build failure yields null, and its error is raised here.
+                var xFactura = BuildXml(notaCreditoElectronica, creditMemo, true) ?? throw new Exception(LogErrores);
 
                 var respuestasFacturacion = fileUploader.upload(miEmpresa, notaCreditoElectronica, xFactura, config.UrlFacturacion);
 
@@ -93,8 +93,8 @@ namespace Model.Services
         }
 
         /// <summary>
-        /// No "Otros" node is ever added for credit notes. Exceptions are swallowed and null is
-        /// returned.
+        /// No "Otros" node is ever added for credit notes. Exceptions are swallowed, left in
+        /// LogErrores, and null is returned.
         /// </summary>
         public XDocument BuildXml(NotaCreditoElectronica notaCreditoElectronica, CreditMemo creditMemo, Boolean includeSign = false)
         {
@@ -117,6 +117,7 @@ namespace Model.Services
             catch (Exception e)
             {
                 xDoc = null;
+                LogErrores = e.ToString();
                 System.Console.WriteLine(string.Format("Error: {0}", e));
             }
 

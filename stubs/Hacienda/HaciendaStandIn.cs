@@ -36,6 +36,12 @@ namespace Hacienda
         public string Url { get { return App.Urls.First() + "/"; } }
 
         /// <summary>
+        /// While true, documents that come in stay "procesando" with no reply XML, as Hacienda
+        /// answers before it has checked them.
+        /// </summary>
+        public bool Procesando { get; set; }
+
+        /// <summary>
         /// Starts listening on 127.0.0.1 at the port (0 takes a free one), accepting only this API
         /// user and password.
         /// </summary>
@@ -96,6 +102,11 @@ namespace Hacienda
                 return Results.Unauthorized();
             JsonElement cuerpo = JsonDocument.Parse(new StreamReader(request.Body).ReadToEndAsync().Result).RootElement;
             string claveSolicitud = cuerpo.GetProperty("clave").GetString();
+            if (Procesando)
+            {
+                respuestas[claveSolicitud] = new Dictionary<string, string> { { "clave", claveSolicitud }, { "ind-estado", "procesando" } };
+                return Results.StatusCode(StatusCodes.Status202Accepted);
+            }
             string motivo = revisar(claveSolicitud, cuerpo.GetProperty("comprobanteXml").GetString());
             string estado = motivo == null ? "aceptado" : "rechazado";
             XElement mensaje = new XElement("MensajeHacienda",

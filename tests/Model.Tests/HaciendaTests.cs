@@ -60,7 +60,7 @@ namespace Model.Tests
 
             RegistroHistorial registro = Entorno.FacturaServices().Facturar(Entorno.Factura(), Entorno.Invoice(), true);
 
-            Assert.Equal("aceptado", registro.EstadoFactura);
+            Assert.Equal(("aceptado", RegistroHistorial.TIPO_DOC_NOTADEBITO), (registro.EstadoFactura, registro.TipoDocumento));
             Assert.StartsWith("<NotaDebitoElectronica", registro.FacturaXml);
             Assert.Equal(8, guardado().empresa.NumeroComprobanteActual);
         }
@@ -88,14 +88,19 @@ namespace Model.Tests
             var registro = new RegistroHistorial { Clave = clave };
             var registroNota = new RegistroHistorial { Clave = claveNota };
             var desconocido = new RegistroHistorial { Clave = Entorno.ClaveDocumento("00100001010000000000") };
+            Entorno.Hacienda.Procesando = true;
+            var enProceso = new RegistroHistorial { Clave = Entorno.FacturaServices().Facturar(Entorno.Factura(), Entorno.Invoice()).Clave };
+            Entorno.Hacienda.Procesando = false;
 
             Assert.True(Entorno.FacturaServices().Consultar(registro));
             Entorno.NotaServices().Consultar(registroNota);
             Assert.True(Entorno.FacturaServices().Consultar(desconocido));
+            Assert.True(Entorno.FacturaServices().Consultar(enProceso));
 
             Assert.Equal(("aceptado", "OK"), (registro.EstadoFactura, registro.EstatusFactura));
             Assert.Equal(("aceptado", "OK"), (registroNota.EstadoFactura, registroNota.EstatusFactura));
             Assert.Equal(("Error al consultar la clave.", "NotFound"), (desconocido.EstadoFactura, desconocido.EstatusFactura));
+            Assert.Equal(("procesando", "OK"), (enProceso.EstadoFactura, enProceso.EstatusFactura));
         }
 
         [Fact]

@@ -27,7 +27,7 @@ namespace Model.Tests
         {
             return new DataExtRetList
             {
-                new DataExtRet("TIPO DE ID", "02"), new DataExtRet("MEDIO DE PAGO", "04"), new DataExtRet("FECHA OC", "12-05-2026"),
+                new DataExtRet("TIPO DE ID", "02"), new DataExtRet("MEDIO DE PAGO", "04"), new DataExtRet("FECHA OC", "25-12-2026"),
                 new DataExtRet("NO PROVEEDOR", "P-77"), new DataExtRet("NO RECIBO", "R-9"), new DataExtRet("tipo de id", "99")
             };
         }
@@ -77,7 +77,7 @@ namespace Model.Tests
             Invoice primera = invoices[0];
             Assert.Equal(("CRC", 1130m, 130m), (primera.Moneda, primera.Total, primera.Iva));
             Assert.Equal(("02", "04", "P-77", "R-9"), (primera.TipoId, primera.MedioPago, primera.NoProveedor, primera.NoRecibo));
-            Assert.Equal(new DateTime(2026, 12, 5), primera.FechaRecepcion);
+            Assert.Equal(new DateTime(2026, 12, 25), primera.FechaRecepcion);
             InvoiceItem item = Assert.Single(primera.Items);
             Assert.Equal(("Tornillo", 1000m, 500m, "IVA"), (item.Concepto, item.Importe, item.PrecioUnitario, item.SalesTaxCode));
             Assert.Equal(("USD", 510.5m, 226m), (invoices[1].Moneda, invoices[1].TipoCambio, invoices[1].Total));
