@@ -19,7 +19,7 @@ namespace Model.Concrete
             RespuestasFacturacion respuesta = new RespuestasFacturacion();
             try
             {
-                Recepcion resuest = creatRecepcion(factura, xmlFactura);
+                Recepcion recepcion = createRecepcion(factura, xmlFactura);
                 // A fresh token is requested on every upload. A failure in getToken lands in the
                 // catch below, so the result is null.
                 string token = getToken(empresa);
@@ -27,7 +27,7 @@ namespace Model.Concrete
                 {
                     WebServiceFacturacion webService = new WebServiceFacturacion();
                     webService.URL_RECEPCION = url;
-                    webService.SendDocument(token, resuest);
+                    webService.SendDocument(token, recepcion);
                     respuesta.JsonEnvio = webService.jsonEnvio;
                     respuesta.JsonRespuesta = webService.jsonRespuesta;
                     respuesta.XmlRespuesta = webService.xmlRespuesta;
@@ -58,7 +58,7 @@ namespace Model.Concrete
             
         }
 
-        private Recepcion creatRecepcion(FacturaElectronica factura, XDocument xmlFactura)
+        private Recepcion createRecepcion(FacturaElectronica factura, XDocument xmlFactura)
         {
             Recepcion recepcion = new Recepcion();
             Emisor emisor = createEmisor(factura);

@@ -14,12 +14,12 @@ namespace Model.Concrete
         /// </summary>
         public RespuestasFacturacion upload(Empresa empresa, NotaCreditoElectronica notaCredito, XDocument xmlFactura, string url)
         {
-            RespuestasFacturacion rt = new RespuestasFacturacion();
+            RespuestasFacturacion respuesta = new RespuestasFacturacion();
             try
             {
                 // The request is built before signing in, so a bad note or document fails before a
                 // token is requested.
-                Recepcion recepcion = creatRecepcion(notaCredito, xmlFactura);
+                Recepcion recepcion = createRecepcion(notaCredito, xmlFactura);
                 string token = getToken(empresa);
                 if (!string.IsNullOrEmpty(token))
                 {
@@ -27,20 +27,20 @@ namespace Model.Concrete
                     serviceFacturacion.URL_RECEPCION = url;
                     serviceFacturacion.SendDocument(token, recepcion);
 
-                    rt.JsonEnvio = serviceFacturacion.jsonEnvio;
-                    rt.JsonRespuesta = serviceFacturacion.jsonRespuesta;
-                    rt.XmlRespuesta = serviceFacturacion.xmlRespuesta;
-                    rt.EstadoFactura = serviceFacturacion.estadoFactura;
-                    rt.EstatusFactura = serviceFacturacion.statusCode;
+                    respuesta.JsonEnvio = serviceFacturacion.jsonEnvio;
+                    respuesta.JsonRespuesta = serviceFacturacion.jsonRespuesta;
+                    respuesta.XmlRespuesta = serviceFacturacion.xmlRespuesta;
+                    respuesta.EstadoFactura = serviceFacturacion.estadoFactura;
+                    respuesta.EstatusFactura = serviceFacturacion.statusCode;
                }
             }
             catch (Exception ex)
             {
 
                 Console.WriteLine("Error al subir la factura electronica: " + ex);
-                rt = null;
+                respuesta = null;
             }
-            return rt;
+            return respuesta;
         }
 
         /// <summary>
@@ -50,9 +50,9 @@ namespace Model.Concrete
         {
             try
             {
-                TokenHacienda ht = new TokenHacienda();
-                ht.GetTokenHacienda(empresa.ApiUsuario, empresa.ApiClave);
-                return ht.accessToken;
+                TokenHacienda tokenHacienda = new TokenHacienda();
+                tokenHacienda.GetTokenHacienda(empresa.ApiUsuario, empresa.ApiClave);
+                return tokenHacienda.accessToken;
             }
             catch (Exception e)
             {
@@ -60,7 +60,7 @@ namespace Model.Concrete
             }
 
         }
-        private Recepcion creatRecepcion(NotaCreditoElectronica notaCredito, XDocument xmlFactura)
+        private Recepcion createRecepcion(NotaCreditoElectronica notaCredito, XDocument xmlFactura)
         {
             Recepcion recepcion = new Recepcion();
 

@@ -26,18 +26,15 @@ namespace Model.Concrete
                 client.DefaultRequestHeaders.Add("authorization", "Bearer " + token);
                 HttpResponseMessage response = client.GetAsync(URL_RECEPCION + "recepcion/" + claveConsultar).Result;
                 var responseString = response.Content.ReadAsStringAsync().Result;
-                var result = responseString;
-                var statusCode = response.StatusCode;
-                var OKstatusCode = result.ToString();
-                var rh_obj = JsonConvert.DeserializeObject<RespuestaHacienda>(result);
+                var respuestaHacienda = JsonConvert.DeserializeObject<RespuestaHacienda>(responseString);
                 XmlDocument xmlDoc = null;
                 // A missing or empty respuesta_xml is not decoded.
-                if (rh_obj!=null && !string.IsNullOrEmpty(rh_obj.respuesta_xml))
+                if (respuestaHacienda!=null && !string.IsNullOrEmpty(respuestaHacienda.respuesta_xml))
                 {
-                    xmlDoc = Codificador.DecodeBase64ToXML(rh_obj.respuesta_xml);
+                    xmlDoc = Codificador.DecodeBase64ToXML(respuestaHacienda.respuesta_xml);
                 }
                 // An empty body deserializes to null, leaving the fallback message as the state.
-                EstadoFactura = rh_obj?.ind_estado ?? "Error al consultar la clave.";
+                EstadoFactura = respuestaHacienda?.ind_estado ?? "Error al consultar la clave.";
                 // Holds the status name, e.g. "OK" or "NotFound", not the number.
                 EstatusCode = response?.StatusCode.ToString() ?? "Codigo no disponible";
             }
@@ -50,9 +47,9 @@ namespace Model.Concrete
         {
             try
             {
-                TokenHacienda ht = new TokenHacienda();
-                ht.GetTokenHacienda(empresa.ApiUsuario, empresa.ApiClave);
-                return ht.accessToken;
+                TokenHacienda tokenHacienda = new TokenHacienda();
+                tokenHacienda.GetTokenHacienda(empresa.ApiUsuario, empresa.ApiClave);
+                return tokenHacienda.accessToken;
             }
             catch (Exception e)
             {
