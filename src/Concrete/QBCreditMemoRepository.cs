@@ -75,18 +75,18 @@ namespace Model.Concrete
 
         public CreditMemo getAtIndex(int index)
         {
-            CreditMemo invoice = null;
+            CreditMemo creditMemo = null;
             // A failure reading one memo is logged and yields null, so the returned list can hold
             // null entries.
             try
             {
                 ICreditMemoRet creditMemoRet = creditMemoRetList.GetAt(index);
-                invoice = QBReadCreditMemo.readCreditMemoFromCreditMemoRet(creditMemoRet);
+                creditMemo = QBReadCreditMemo.readCreditMemoFromCreditMemoRet(creditMemoRet);
             }catch(Exception ex)
             {
                 Console.WriteLine("ex: " + ex.ToString());
             }
-            return invoice;
+            return creditMemo;
         }
 
         public int Count()

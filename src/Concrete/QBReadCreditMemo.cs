@@ -103,11 +103,11 @@ namespace Model.Concrete
                 items = new List<InvoiceItem>();
                 for (int i = 0; i < oRCreditMemoLineRetList.Count; i++)
                 {
-                    var creditMemoRet = oRCreditMemoLineRetList.GetAt(i);
-                    var item = readCreditMemoItem(creditMemoRet);
+                    var creditMemoLineRet = oRCreditMemoLineRetList.GetAt(i);
+                    var item = readCreditMemoItem(creditMemoLineRet);
                     // Lines with no description, lines titled "subtotal" in any case, and lines
                     // whose amount is zero are dropped.
-                    if (!isEmptyOrSubtotal(item.Concepto) && (item.Importe != 0 || item.Importe != 0))
+                    if (!isEmptyOrSubtotal(item.Concepto) && item.Importe != 0)
                         items.Add(item);
                 }
             }
@@ -123,17 +123,17 @@ namespace Model.Concrete
         /// <summary>
         /// Group lines carry no CreditMemoLineRet, so every ?. chain hands null to the converters.
         /// </summary>
-        private static InvoiceItem readCreditMemoItem(IORCreditMemoLineRet creditMemoRet)
+        private static InvoiceItem readCreditMemoItem(IORCreditMemoLineRet creditMemoLineRet)
         {
             InvoiceItem item = new InvoiceItem();
-            item.Cantidad = QBConversorType.parseToDouble(creditMemoRet.CreditMemoLineRet?.Quantity);
-            item.Unidad = QBConversorType.parseToString(creditMemoRet.CreditMemoLineRet?.UnitOfMeasure);
-            item.Concepto = QBConversorType.parseToString(creditMemoRet.CreditMemoLineRet?.Desc);
-            item.PrecioUnitario = QBConversorType.parseToDouble(creditMemoRet.CreditMemoLineRet?.ORRate?.Rate);
-            item.Importe = QBConversorType.parseToDouble(creditMemoRet.CreditMemoLineRet?.Amount);
-            item.QuickBookID = QBConversorType.parseToString(creditMemoRet.CreditMemoLineRet?.ItemRef?.FullName);
-            item.MontoImpuesto = QBConversorType.parseToDouble(creditMemoRet.CreditMemoLineRet?.TaxAmount);
-            item.SalesTaxCode = QBConversorType.parseToString(creditMemoRet.CreditMemoLineRet?.SalesTaxCodeRef?.FullName);
+            item.Cantidad = QBConversorType.parseToDouble(creditMemoLineRet.CreditMemoLineRet?.Quantity);
+            item.Unidad = QBConversorType.parseToString(creditMemoLineRet.CreditMemoLineRet?.UnitOfMeasure);
+            item.Concepto = QBConversorType.parseToString(creditMemoLineRet.CreditMemoLineRet?.Desc);
+            item.PrecioUnitario = QBConversorType.parseToDouble(creditMemoLineRet.CreditMemoLineRet?.ORRate?.Rate);
+            item.Importe = QBConversorType.parseToDouble(creditMemoLineRet.CreditMemoLineRet?.Amount);
+            item.QuickBookID = QBConversorType.parseToString(creditMemoLineRet.CreditMemoLineRet?.ItemRef?.FullName);
+            item.MontoImpuesto = QBConversorType.parseToDouble(creditMemoLineRet.CreditMemoLineRet?.TaxAmount);
+            item.SalesTaxCode = QBConversorType.parseToString(creditMemoLineRet.CreditMemoLineRet?.SalesTaxCodeRef?.FullName);
                  
             return item;
         }

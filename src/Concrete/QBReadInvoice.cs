@@ -15,7 +15,6 @@ namespace Model.Concrete
         public static Invoice readInvoiceFromInvoiceRet(IInvoiceRet invoiceRet)
         {
             Invoice invoice = new Invoice();
-            double ivaTotal = invoiceRet.SalesTaxTotal.GetValue();
 
 
             invoice.Template = invoiceRet.TemplateRef?.FullName?.GetValue() ?? "";
@@ -106,9 +105,9 @@ namespace Model.Concrete
                     string sday = fechas.ElementAt(0);
                     string smonth = fechas.ElementAt(1);
 
-                    int nyear = 2018;
-                    int nmonth = 1;
-                    int nday = 29;
+                    int nyear;
+                    int nmonth;
+                    int nday;
 
                     int.TryParse(syear, out nyear);
                     int.TryParse(sday, out nday);
@@ -123,20 +122,20 @@ namespace Model.Concrete
             return date;
         }
 
-        public static List<InvoiceItem> getInvoicesItems(IORInvoiceLineRetList invoiceRetList)
+        public static List<InvoiceItem> getInvoicesItems(IORInvoiceLineRetList invoiceLineRetList)
         {
             // Returns null, not an empty list, when the invoice has no line list.
             List<InvoiceItem> items = null;
-            if (invoiceRetList != null)
+            if (invoiceLineRetList != null)
             {
                 items = new List<InvoiceItem>();
-                for (int i = 0; i < invoiceRetList.Count; i++)
+                for (int i = 0; i < invoiceLineRetList.Count; i++)
                 {
-                    var invoiceRet = invoiceRetList.GetAt(i);
-                    var item = readInvoiceItems(invoiceRet);
+                    var invoiceLineRet = invoiceLineRetList.GetAt(i);
+                    var item = readInvoiceItems(invoiceLineRet);
                     // Lines with no description, lines titled "subtotal" in any case, and lines
                     // whose amount is zero are dropped.
-                    if (!isEmptyOrSubtotal(item.Concepto) && (item.Importe != 0 || item.Importe != 0))
+                    if (!isEmptyOrSubtotal(item.Concepto) && item.Importe != 0)
                         items.Add(item);
                 }
             }
@@ -148,22 +147,22 @@ namespace Model.Concrete
             return String.IsNullOrEmpty(concepto) || concepto.ToLower().Equals("subtotal");
         }
 
-        private static InvoiceItem readInvoiceItems(IORInvoiceLineRet invoiceRet)
+        private static InvoiceItem readInvoiceItems(IORInvoiceLineRet invoiceLineRet)
         {
             InvoiceItem item = new InvoiceItem();
             // Lines without InvoiceLineRet, such as group lines, come back as an unfilled
             // InvoiceItem.
-            if (invoiceRet != null && invoiceRet.InvoiceLineRet != null)
+            if (invoiceLineRet != null && invoiceLineRet.InvoiceLineRet != null)
             {
-                item.Cantidad = QBConversorType.parseToDouble(invoiceRet.InvoiceLineRet.Quantity);
-                item.Unidad = QBConversorType.parseToString(invoiceRet.InvoiceLineRet.UnitOfMeasure);
-                item.Concepto = QBConversorType.parseToString(invoiceRet.InvoiceLineRet.Desc);
-                item.PrecioUnitario = QBConversorType.parseToDouble(invoiceRet.InvoiceLineRet.ORRate?.Rate);
-                item.Importe = QBConversorType.parseToDouble(invoiceRet.InvoiceLineRet.Amount);
-                item.QuickBookID = QBConversorType.parseToString(invoiceRet.InvoiceLineRet?.ItemRef?.FullName);
-                item.MontoImpuesto = QBConversorType.parseToDouble(invoiceRet.InvoiceLineRet?.TaxAmount);
+                item.Cantidad = QBConversorType.parseToDouble(invoiceLineRet.InvoiceLineRet.Quantity);
+                item.Unidad = QBConversorType.parseToString(invoiceLineRet.InvoiceLineRet.UnitOfMeasure);
+                item.Concepto = QBConversorType.parseToString(invoiceLineRet.InvoiceLineRet.Desc);
+                item.PrecioUnitario = QBConversorType.parseToDouble(invoiceLineRet.InvoiceLineRet.ORRate?.Rate);
+                item.Importe = QBConversorType.parseToDouble(invoiceLineRet.InvoiceLineRet.Amount);
+                item.QuickBookID = QBConversorType.parseToString(invoiceLineRet.InvoiceLineRet?.ItemRef?.FullName);
+                item.MontoImpuesto = QBConversorType.parseToDouble(invoiceLineRet.InvoiceLineRet?.TaxAmount);
                 // Falls back to "" directly instead of going through the converter.
-                item.SalesTaxCode = invoiceRet.InvoiceLineRet?.SalesTaxCodeRef?.FullName?.GetValue() ?? "";
+                item.SalesTaxCode = invoiceLineRet.InvoiceLineRet?.SalesTaxCodeRef?.FullName?.GetValue() ?? "";
             }
             return item;
         }
