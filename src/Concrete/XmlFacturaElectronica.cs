@@ -212,7 +212,7 @@ namespace Model.Concrete
                 XElement codigo = new XElement(nameSpace.namespaceFE + "Codigo");
                 // A missing Codigo still produces both Tipo and Codigo children, filled with 0.
                 XElement tipo = new XElement(nameSpace.namespaceFE + "Tipo", d.Codigo?.Tipo ?? 0);
-                XElement Codigo = new XElement(nameSpace.namespaceFE + "Codigo", d.Codigo?.Codigo ?? 0);
+                XElement codigoProducto = new XElement(nameSpace.namespaceFE + "Codigo", d.Codigo?.Codigo ?? 0);
                 XElement cantidad = new XElement(nameSpace.namespaceFE + "Cantidad", d.Cantidad);
                 XElement unidadMedida = new XElement(nameSpace.namespaceFE + "UnidadMedida", d.UnidadMedida);
                 XElement detalle = new XElement(nameSpace.namespaceFE + "Detalle", d.Detalle);
@@ -228,14 +228,14 @@ namespace Model.Concrete
                 XElement impuesto = new XElement(nameSpace.namespaceFE + "Impuesto");
                 // A missing Impuesto still yields Codigo, Tarifa and Monto children set to 0, so
                 // every line carries an Impuesto block.
-                XElement Ccdigo = new XElement(nameSpace.namespaceFE + "Codigo", d.Impuesto?.Codigo ?? 0);
+                XElement codigoImpuesto = new XElement(nameSpace.namespaceFE + "Codigo", d.Impuesto?.Codigo ?? 0);
                 XElement tarifa = new XElement(nameSpace.namespaceFE + "Tarifa", d.Impuesto?.Tarifa ?? 0);
                 XElement monto = new XElement(nameSpace.namespaceFE + "Monto", d.Impuesto?.Monto ?? 0);
                 XElement montoTotalLinea = new XElement(nameSpace.namespaceFE + "MontoTotalLinea", d.MontoTotalLinea.ToString("F2", System.Globalization.CultureInfo.InvariantCulture));
 
                 codigo.Add(tipo);
-                codigo.Add(Codigo);
-                impuesto.Add(Ccdigo);
+                codigo.Add(codigoProducto);
+                impuesto.Add(codigoImpuesto);
                 impuesto.Add(tarifa );
                 impuesto.Add(monto);
 

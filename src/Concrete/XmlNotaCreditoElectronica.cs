@@ -199,7 +199,7 @@ namespace Model.Concrete
                 XElement codigo = new XElement(namespaceFE + "Codigo");
                 // A missing Codigo yields Tipo and Codigo children filled with 0.
                 XElement tipo = new XElement(namespaceFE + "Tipo", d.Codigo?.Tipo ?? 0);
-                XElement Codigo = new XElement(namespaceFE + "Codigo", d.Codigo?.Codigo ?? 0);
+                XElement codigoProducto = new XElement(namespaceFE + "Codigo", d.Codigo?.Codigo ?? 0);
                 XElement cantidad = new XElement(namespaceFE + "Cantidad", d.Cantidad);
                 XElement unidadMedida = new XElement(namespaceFE + "UnidadMedida", d.UnidadMedida);
                 XElement detalle = new XElement(namespaceFE + "Detalle", d.Detalle);
@@ -209,14 +209,14 @@ namespace Model.Concrete
 
                 XElement impuesto = new XElement(namespaceFE + "Impuesto");
                 // A missing Impuesto still writes Codigo, Tarifa and Monto as 0.
-                XElement Ccdigo = new XElement(namespaceFE + "Codigo", d.Impuesto?.Codigo ?? 0);
+                XElement codigoImpuesto = new XElement(namespaceFE + "Codigo", d.Impuesto?.Codigo ?? 0);
                 XElement tarifa = new XElement(namespaceFE + "Tarifa", d.Impuesto?.Tarifa ?? 0);
                 XElement monto = new XElement(namespaceFE + "Monto", d.Impuesto?.Monto ?? 0);
                 XElement montoTotalLinea = new XElement(namespaceFE + "MontoTotalLinea", d.MontoTotalLinea.ToString("F2", System.Globalization.CultureInfo.InvariantCulture));
 
                 codigo.Add(tipo);
-                codigo.Add(Codigo);
-                impuesto.Add(Ccdigo);
+                codigo.Add(codigoProducto);
+                impuesto.Add(codigoImpuesto);
                 impuesto.Add(tarifa);
                 impuesto.Add(monto);
 

@@ -102,8 +102,8 @@ namespace Model.Services
             try
             {
               
-                XmlNotaCreditoElectronica xmlFactura = new XmlNotaCreditoElectronica();
-                XElement root = xmlFactura.createXml(notaCreditoElectronica);
+                XmlNotaCreditoElectronica xmlNota = new XmlNotaCreditoElectronica();
+                XElement root = xmlNota.createXml(notaCreditoElectronica);
 
                 xDoc = new XDocument(new XDeclaration("1.0", "utf-8", "yes"), root);
 
